@@ -53,3 +53,21 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    static class Ui
+    {
+        /// <summary>Pumps window messages until done() holds or the seconds run out.</summary>
+        public static bool PumpUntil(System.Func<bool> done, double seconds = 10)
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(seconds);
+            while (!done() && DateTime.UtcNow < deadline)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            return done();
+        }
+    }
+}

@@ -62,17 +62,6 @@ namespace Tests.SharpSetup
             Assert.Equal(asked, listener.Asked);
         }
 
-        class SamplePrerequisite : PrerequisiteBase
-        {
-            public PrerequisiteStatus Own = new PrerequisiteStatus { Type = PrerequisiteStatusType.AlreadyInstalled, Description = "own" };
-            public override string Name { get { return "Sample"; } }
-            public override string NameToInstall { get { return "Sample 2.0"; } }
-            public override PrerequisiteStatus GetStatus() { return Own; }
-            public override void Prepare() { }
-            public override void Download() { }
-            public override void Install() { }
-        }
-
         class Hooks : DefaultPrerequsiteManagerHooks, IPrerequsiteManagerHooks
         {
             public PrerequisiteStatus Status;
@@ -84,9 +73,9 @@ namespace Tests.SharpSetup
         [Fact]
         public void PrerequisiteStatusAndVisibilityComeFromHooksBeforeThePrerequisite()
         {
+            var prerequisite = new SamplePrerequisite("sample", "Sample", PrerequisiteStatusType.AlreadyInstalled);
             var configuration = new PrerequisiteConfiguration { Name = "sample" };
             configuration.Translations["sample_WillBeInstalled"] = "{0} is missing, {1} will be installed";
-            var prerequisite = new SamplePrerequisite();
             prerequisite.Initialize(configuration);
             prerequisite.Visible = false;
 
