@@ -414,9 +414,12 @@ namespace Basler.C1PrintControlLibrary
             {
                 System.ComponentModel.CancelEventArgs ve = new System.ComponentModel.CancelEventArgs();
                 this.OnValidating(ve);
-                if (ve.Cancel && this.ActiveControl != null)
+                if (ve.Cancel)
                 {
-                    this.ActiveControl.Focus();
+                    if (this.ActiveControl != null)
+                    {
+                        this.ActiveControl.Focus();
+                    }
                 }
                 else
                 {
