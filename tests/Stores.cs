@@ -52,10 +52,7 @@ namespace Tests
             return Encoding.Unicode.GetBytes(string.Join("\0", strings) + "\0");
         }
     }
-}
 
-namespace Tests
-{
     static class Ui
     {
         /// <summary>Pumps window messages until done() holds or the seconds run out.</summary>
