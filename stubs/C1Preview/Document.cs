@@ -177,21 +177,24 @@ namespace C1.C1Preview
         public PageLayout PageLayout { get { return PageLayouts.Default; } }
         public Style Style { get; private set; }
         public RenderArea Body { get; private set; }
-        public bool IsGenerated { get; private set; }
+
+        /// <summary>What is shown and exported, in order: the page header, the body items, the page footer.</summary>
+        internal IEnumerable<RenderObject> RenderObjects()
+        {
+            if (PageLayout.PageHeader != null) yield return PageLayout.PageHeader;
+            foreach (RenderObject item in Body.Children) yield return item;
+            if (PageLayout.PageFooter != null) yield return PageLayout.PageFooter;
+        }
 
         /// <summary>Starts the document anew, with an empty body.</summary>
         public void StartDoc()
         {
             Body.Children.Clear();
-            IsGenerated = false;
         }
 
         public void EndDoc() { }
 
         /// <summary>No layout engine: the document is ready to be shown and exported as it is.</summary>
-        public void Generate()
-        {
-            IsGenerated = true;
-        }
+        public void Generate() { }
     }
 }

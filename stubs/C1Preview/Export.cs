@@ -24,12 +24,10 @@ namespace C1.C1Preview.Export
         {
             var rtf = new StringBuilder(@"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}" + "\n");
             Font defaultFont = Document.Style.Font;
-            writeObject(rtf, Document.PageLayout.PageHeader, defaultFont);
-            foreach (RenderObject item in Document.Body.Children)
+            foreach (RenderObject item in Document.RenderObjects())
             {
                 writeObject(rtf, item, defaultFont);
             }
-            writeObject(rtf, Document.PageLayout.PageFooter, defaultFont);
             rtf.Append("}\n");
             File.WriteAllText(fileName, rtf.ToString(), Encoding.ASCII);
         }

@@ -64,14 +64,11 @@ namespace C1.Win.C1Preview
             base.OnPaint(e);
             if (document == null) return;
             float y = 4;
-            var objects = new System.Collections.Generic.List<RenderObject> { document.PageLayout.PageHeader };
-            objects.AddRange(document.Body.Children);
-            objects.Add(document.PageLayout.PageFooter);
-            foreach (RenderObject item in objects)
+            foreach (RenderObject item in document.RenderObjects())
             {
                 var text = item as RenderText;
                 var table = item as RenderTable;
-                Font font = (item == null ? null : item.Style.Font) ?? document.Style.Font ?? Font;
+                Font font = item.Style.Font ?? document.Style.Font ?? Font;
                 if (text != null)
                 {
                     e.Graphics.DrawString(text.Text, font, Brushes.Black, 4, y);
