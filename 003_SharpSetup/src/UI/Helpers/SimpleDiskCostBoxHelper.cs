@@ -37,12 +37,13 @@ namespace SharpSetup.UI.Helpers {
             long.TryParse(MsiConnection.Instance.GetProperty("PrimaryVolumeSpaceRequired"), NumberStyles.Integer, CultureInfo.InvariantCulture, out required);
             required *= 512;
 
+            long free = drive.AvailableFreeSpace;
             var data = new Dictionary<DiskSpaceInfoType, string>();
             data[DiskSpaceInfoType.DiskName] = drive.Name;
             data[DiskSpaceInfoType.DiskSize] = formatSize(drive.TotalSize);
-            data[DiskSpaceInfoType.DiskFree] = formatSize(drive.AvailableFreeSpace);
+            data[DiskSpaceInfoType.DiskFree] = formatSize(free);
             data[DiskSpaceInfoType.DiskReq] = formatSize(required);
-            data[DiskSpaceInfoType.DiskState] = formatSize(drive.AvailableFreeSpace - required);
+            data[DiskSpaceInfoType.DiskState] = formatSize(free - required);
             return data;
         }
 
