@@ -39,11 +39,19 @@ namespace SharpSetup.UI.Controls
             // drives both buttons.
             rbSqlAuthentication.DataBindings.Add( new WinForms.Base.FunctionBinding<Boolean,Boolean>( "Checked", ViewModel, "WindowsAuthentication", v => !v) );
             tbUsername.DataBindings.Add( new Binding( "Text", ViewModel, "Username", false, DataSourceUpdateMode.OnPropertyChanged ) );
-            tbUsername.DataBindings.Add( new Binding( "Enabled", ViewModel, "UsernameEnabled", false, DataSourceUpdateMode.OnPropertyChanged ) );
-            lblUsername.DataBindings.Add( new Binding( "Enabled", ViewModel, "UsernameEnabled", false, DataSourceUpdateMode.OnPropertyChanged ) );
+            // Enabled is only read: a form disabled under a modal box must not write it back.
+            tbUsername.DataBindings.Add( new Binding( "Enabled", ViewModel, "UsernameEnabled", false, DataSourceUpdateMode.Never ) );
+            lblUsername.DataBindings.Add( new Binding( "Enabled", ViewModel, "UsernameEnabled", false, DataSourceUpdateMode.Never ) );
             tbPassword.DataBindings.Add( new Binding( "Text", ViewModel, "Password", false, DataSourceUpdateMode.OnPropertyChanged ) );
-            tbPassword.DataBindings.Add( new Binding( "Enabled", ViewModel, "PasswordEnabled", false, DataSourceUpdateMode.OnPropertyChanged ) );
-            lblPassword.DataBindings.Add( new Binding( "Enabled", ViewModel, "PasswordEnabled", false, DataSourceUpdateMode.OnPropertyChanged ) );
+            tbPassword.DataBindings.Add( new Binding( "Enabled", ViewModel, "PasswordEnabled", false, DataSourceUpdateMode.Never ) );
+            lblPassword.DataBindings.Add( new Binding( "Enabled", ViewModel, "PasswordEnabled", false, DataSourceUpdateMode.Never ) );
+            // Mono refreshes a control bound to a plain object only on a <Property>Changed event,
+            // not on PropertyChanged, so each change is read into the bindings of that property.
+            ViewModel.PropertyChanged += ( s, e2 ) =>
+            {
+                foreach ( Binding binding in BindingContext[ViewModel].Bindings )
+                    if ( binding.BindingMemberInfo.BindingField == e2.PropertyName ) binding.ReadValue();
+            };
             // With a null or empty TestCommand, no test can run, so the button is hidden.
             btnTest.Visible = !String.IsNullOrEmpty(TestCommand);
         }

@@ -36,7 +36,7 @@ namespace Tests.UIControls
         static void ChooseSqlLogin(Control selector, string server, string user, string password)
         {
             Find<ComboBox>(selector, "cbServer").Text = server;
-            Find<RadioButton>(selector, "rbSqlAuthentication").Checked = true;
+            Find<RadioButton>(selector, "rbSqlAuthentication").PerformClick();
             Find<TextBox>(selector, "tbUsername").Text = user;
             Find<TextBox>(selector, "tbPassword").Text = password;
         }
@@ -53,6 +53,12 @@ namespace Tests.UIControls
                 ChooseSqlLogin(selector, "127.0.0.1," + server.Port, "sa", "secret");
                 Assert.False(selector.UseWindowsAuthentication);
                 Assert.True(Find<RadioButton>(selector, "rbSqlAuthentication").Checked);
+                var logins = new[] { "tbUsername", "lblUsername", "tbPassword", "lblPassword" };
+                Assert.All(logins, name => Assert.True(Find<Control>(selector, name).Enabled, name));
+                // A modal message box disables the form while it is open.
+                form.Enabled = false;
+                form.Enabled = true;
+                Assert.All(logins, name => Assert.True(Find<Control>(selector, name).Enabled, name));
 
                 Assert.Equal(Tuple.Create("Connection succeeded", false), Test(selector));
                 Assert.Equal(0, selector.ValidateConnectionData());
@@ -65,13 +71,12 @@ namespace Tests.UIControls
                 Assert.Contains("Login failed for user 'sa'.", failure.Item1);
                 Assert.False(selector.IsConnectionDataValid);
 
-                Find<RadioButton>(selector, "rbWindowsAuthentication").Checked = true;
+                Find<RadioButton>(selector, "rbWindowsAuthentication").PerformClick();
                 Assert.True(selector.UseWindowsAuthentication);
                 Assert.False(Find<RadioButton>(selector, "rbSqlAuthentication").Checked);
                 Assert.Null(selector.Username);
                 Assert.Null(selector.Password);
-                Assert.False(Find<TextBox>(selector, "tbUsername").Enabled);
-                Assert.False(Find<TextBox>(selector, "tbPassword").Enabled);
+                Assert.All(logins, name => Assert.False(Find<Control>(selector, name).Enabled, name));
                 Assert.True(Test(selector).Item2);
                 Assert.False(selector.IsConnectionDataValid);
             }
