@@ -120,7 +120,7 @@ namespace Basler.C1PrintControlLibrary
         public C1PrintControl()
         {
             this.ControlAdded += new System.Windows.Forms.ControlEventHandler(InteropUserControl_ControlAdded);
-            this.Leave += new EventHandler(C1PrintControl_Leave);
+            this.Disposed += new EventHandler(C1PrintControl_Disposed);
             this.Load += new EventHandler(C1PrintControl_Load);
             base.Click += new EventHandler(InteropUserControl_Click);
             this.DoubleClick += new EventHandler(InteropUserControl_DoubleClick);
@@ -572,7 +572,7 @@ namespace Basler.C1PrintControlLibrary
             rtfExp = null;
         }
 
-        private void C1PrintControl_Leave(object sender, EventArgs e)
+        private void C1PrintControl_Disposed(object sender, EventArgs e)
         {
             descriptionFont.Dispose();
             documentFont.Dispose();
@@ -583,10 +583,15 @@ namespace Basler.C1PrintControlLibrary
         }
 
         /// <summary>
-        /// Creates the five fonts that C1PrintControl_Leave disposes.
+        /// Creates the five fonts that C1PrintControl_Disposed disposes. Load runs from the
+        /// constructor and again when the handle is created; the fonts are created once.
         /// </summary>
         private void C1PrintControl_Load(object sender, EventArgs e)
         {
+            if (documentFont != null)
+            {
+                return;
+            }
             descriptionFont = new Font("Arial", 10, FontStyle.Italic);
             documentFont = new Font("Arial", 10);
             headerFont = new Font("Arial", 12, FontStyle.Bold);

@@ -190,6 +190,11 @@ namespace Tests.PrintControl
             cancel = true;
             Raise(control.C1PrintPreview.ToolBars.File, "OnLostFocus", EventArgs.Empty);
             Assert.Equal(new[] { "Leave", "Validating" }, events);
+
+            // The fonts outlive focus leaving: a document built afterwards still renders with them.
+            BuildDocument(control);
+            var texts = control.C1PrintPreview.Document.Body.Children.OfType<RenderText>();
+            Assert.All(texts.Where(t => t.Style.Font != null), t => Assert.True(t.Style.Font.GetHeight() > 0));
             control.Dispose();
         }
     }
