@@ -156,6 +156,8 @@ namespace SharpSetup.UI.Controls
 
         private void dgvMain_CellContentClick( object sender, DataGridViewCellEventArgs e )
         {
+            // A click on a column header's text arrives with row index -1.
+            if ( e.RowIndex < 0 ) return;
             PrerequisiteListHelper.handleItemClick( this, helper.rows[e.RowIndex] );
         }
     }

@@ -31,6 +31,8 @@ namespace SharpSetup.UI.Controls
             infoTypes.ListChanged += new ListChangedEventHandler( infoTypes_ListChanged );
             // Recomputes the figures whenever the installer settings change.
             MsiConnection.Instance.SettingsChanged += new EventHandler<EventArgs>( connection_OnFeatureSelectionChanged );
+            // The connection outlives the box, so the handler goes with the box.
+            Disposed += ( sender, e ) => MsiConnection.Instance.SettingsChanged -= connection_OnFeatureSelectionChanged;
             // Fills the labels once at construction instead of waiting for the first change.
             connection_OnFeatureSelectionChanged( this, EventArgs.Empty );
 
