@@ -227,8 +227,13 @@ namespace SharpSetup.UI.ViewModels
 
             CurrentSiteName = AvailableSiteNames.FirstOrDefault() ?? "";
 
-            PortNumber = 80;
-            Hostname = "";
+            // An existing site keeps the port and host header read from its binding above; a new
+            // site gets the free default port, which is only known from here on.
+            if (!IsExistingSite)
+            {
+                PortNumber = lastPort;
+                Hostname = "";
+            }
         }
 
         void IisApplicationSelectorViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -251,9 +256,11 @@ namespace SharpSetup.UI.ViewModels
                         Site site = iisManager.Sites.Single(s => s.Name == this.CurrentSiteName);
                         ApplicationName = this.lastVirtualDirectory;
                         // Binding information reads "ip:port:host". For example, "*:8080:" gives
-                        // port 8080 and an empty host header. Only the first http binding is used.
-                        PortNumber = int.Parse(site.Bindings.First(b => b.Protocol == "http").BindingInformation.Split(":".ToCharArray())[1]);
-                        Hostname = site.Bindings.First(b => b.Protocol == "http").BindingInformation.Split(":".ToCharArray())[2];
+                        // port 8080 and an empty host header. The first http binding is used, or
+                        // the first https binding of a site that has no http binding.
+                        var binding = site.Bindings.FirstOrDefault(b => b.Protocol == "http") ?? site.Bindings.First(b => b.Protocol == "https");
+                        PortNumber = int.Parse(binding.BindingInformation.Split(":".ToCharArray())[1]);
+                        Hostname = binding.BindingInformation.Split(":".ToCharArray())[2];
                     }
                     else
                     {
@@ -325,6 +332,10 @@ namespace SharpSetup.UI.ViewModels
 
         void UpdatePropertiesInternal(object q)
         {
+            // Cleared first, so a later change queues a new write even when this one writes
+            // nothing.
+            alreadyQueued = false;
+
             // Nothing is written while the MSI connection is closed.
             if (!MsiConnection.Instance.IsOpened)
                 return;
@@ -339,8 +350,6 @@ namespace SharpSetup.UI.ViewModels
             MsiConnection.Instance.SetProperty(ModelPropertyPrefix + "_PORT", this.PortNumber.ToString());
             MsiConnection.Instance.SetProperty(ModelPropertyPrefix + "_HEADER", this.Hostname);
             MsiConnection.Instance.SetProperty(ModelPropertyPrefix + "_IP", this.CurrentIpAddress);
-
-            alreadyQueued = false;
         }
 
         void AdjustPortControl()
