@@ -224,8 +224,8 @@ namespace SharpSetup.Base
                 icon = MessageBoxIcon.Asterisk;
             }
 
-            // Nothing is shown when the row has no message, even while its check is still running.
-            if (!String.IsNullOrEmpty(row.Message))
+            // Nothing is shown when the row has no message; a running check shows the in-progress text.
+            if (!String.IsNullOrEmpty(msg))
             {
                 MessageBoxHelper.Show(window, msg, row.StatusLink, MessageBoxButtons.OK, icon, MessageBoxDefaultButton.Button1);
             }

@@ -101,24 +101,24 @@ namespace SharpSetup.Base
         private static Image statusToImage(PrerequisiteCheckStatus sts)
         {
             // Asking for 16x16 makes each Icon pick that size from the resource. A new bitmap is
-            // built on every read of StatusImage.
+            // built on every read of StatusImage; the sized icon is released once it is copied.
             Size s = new Size(16, 16);
             switch (sts)
             {
                 case PrerequisiteCheckStatus.Unknown:
-                    return new Icon(Resources.Blank, s).ToBitmap();
+                    using (Icon icon = new Icon(Resources.Blank, s)) return icon.ToBitmap();
 
                 case PrerequisiteCheckStatus.InProgress:
-                    return new Icon(Resources.InProgress, s).ToBitmap();
+                    using (Icon icon = new Icon(Resources.InProgress, s)) return icon.ToBitmap();
 
                 case PrerequisiteCheckStatus.Ok:
-                    return new Icon(Resources.Ok, s).ToBitmap();
+                    using (Icon icon = new Icon(Resources.Ok, s)) return icon.ToBitmap();
 
                 case PrerequisiteCheckStatus.Warning:
-                    return new Icon(Resources.Warning, s).ToBitmap();
+                    using (Icon icon = new Icon(Resources.Warning, s)) return icon.ToBitmap();
 
                 case PrerequisiteCheckStatus.Error:
-                    return new Icon(Resources.Error, s).ToBitmap();
+                    using (Icon icon = new Icon(Resources.Error, s)) return icon.ToBitmap();
 
                 default:
                     throw new ArgumentException(PrivateResources.UnknownTestStatus);

@@ -123,10 +123,9 @@ namespace SharpSetup.Base {
 
                 System.Collections.Generic.List<String> res = new System.Collections.Generic.List<String>();
                 String current = "";
-                // bufferSize holds the byte count returned by the query, while i indexes chars. A
-                // double NUL ends the scan early, and the break guards against an unterminated
-                // list.
-                for (int i = 0; i < bufferSize; i++) {
+                // bufferSize holds the byte count returned by the query, while i indexes chars, so
+                // the scan stops at half of it. A double NUL ends the scan early.
+                for (int i = 0; i < bufferSize / 2; i++) {
                     if (buffer[i] != 0) {
                         current += buffer[i];
                         continue;
